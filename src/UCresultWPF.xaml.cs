@@ -160,8 +160,7 @@ namespace SmartEye.UC
 
         /// <summary>
         /// Matches the face, updates the card, saves the face and the boxed frame, logs the visit,
-        /// then plays sounds and sends the POST. An early return skips all saving, and it also
-        /// skips the busy-flag reset at the end.
+        /// then plays sounds and sends the POST. An early return skips all saving.
         /// </summary>
         public void Recognize()
         {
@@ -169,6 +168,9 @@ namespace SmartEye.UC
 
             // nhan dien
             Facial f = Program.faceBank.Recognize(_bmpFace, true, Program.autoAddNew);
+            // cho xử lý khuôn mặt tiếp theo
+            Program.isFaceBankBusy.Set(false);
+            _similarPath = f.similarPath;
             // An empty personID means recognition failed; f.error holds the reason and is shown
             // for 2000 ms.
             if (f.personID == "")
@@ -332,9 +334,6 @@ namespace SmartEye.UC
             {
                 SendPOSTrequest(appear);
             }
-
-            // cho xử lý khuôn mặt tiếp theo
-            Program.isFaceBankBusy.Set(false);
         }
 
 

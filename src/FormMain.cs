@@ -62,7 +62,8 @@ namespace SmartEye
             item._bmpFrame = frame;
             item._bmpFace = frame.Clone(face, frame.PixelFormat);
             item._rectDraw = face;
-            item.UpdateDetails(TGMTimage.ResizeBitmapByHeight(frame, 150), ++count, 0);
+            using (Bitmap thumb = TGMTimage.ResizeBitmapByHeight(frame, 150))
+                item.UpdateDetails(thumb, ++count, 0);
             if (cloud)
                 item.SendFaceToServer();
             else

@@ -77,6 +77,7 @@ namespace SmartEye.UC
                     
                 imgFace.Width = resizedFace.Width;
                 imgFace.Height = resizedFace.Height;
+                resizedFace.Dispose();
                 // The Image is sized to the scaled face and drawn at its own pixel size, so a
                 // small face is never blown up.
                 imgFace.Stretch = Stretch.None;
@@ -117,7 +118,7 @@ namespace SmartEye.UC
 
         private void btn_useAsSample_Click(object sender, RoutedEventArgs e)
         {
-            if (_bmpFace == null) return;
+            if (_bmpFace == null || _person == null) return;
             Program.faceBank.AddSampleFace(_person.personID, _bmpFace);
         }
 
@@ -274,7 +275,9 @@ namespace SmartEye.UC
             // frames are saved at their own size.
             if (_bmpFrame.Width > 1920)
             {
+                Bitmap bmpFull = _bmpFrame;
                 _bmpFrame = TGMTimage.ResizeBitmapByWidth(_bmpFrame, 1920);
+                bmpFull.Dispose();
             }
             _bmpFrame.Save(Program.saveDir + _framePath, ImageFormat.Jpeg);
 
@@ -484,7 +487,8 @@ namespace SmartEye.UC
         private void ShowPopupPerson()
         {
             // On OK the person is loaded again from PersonMgr, so changes made in the popup show
-            // here and on every card for this person.
+            // here and on every card for this person. A card filled by the server has no person.
+            if (_person == null) return;
             if (PopupPerson.GetInstance().ShowDialog(_person) == System.Windows.Forms.DialogResult.OK)
             {
                 // update person tren form appear

@@ -230,10 +230,9 @@ namespace SmartEye.UC
                     // canh bao
                     if (pg.warning)
                     {
-                        string soundPath = pg.soundPath;
-                        if (!string.IsNullOrEmpty(soundPath) && File.Exists(soundPath))
+                        if (!string.IsNullOrEmpty(pg.soundPath) && File.Exists(pg.soundPath))
                         {
-                            TGMTsound.PlaySoundAsync(soundPath);
+                            TGMTsound.PlaySoundAsync(pg.soundPath);
                         }
                     }
 
